@@ -57,10 +57,12 @@ public class DataWeapon
 
     [MaxLength(60)]
     [NotNull]
+    [Default("")]
     public string SkinName { get; set; }
 
     [MaxLength(60)]
     [NotNull]
+    [Default("")]
     public string WeaponName { get; set; }
 
     [NotNull]

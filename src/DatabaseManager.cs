@@ -27,6 +27,12 @@ public class DatabaseManager
     public void Initialize()
     {
         dbManager = GameObject.Find("DB Manager").GetComponent<SimpleSQLManager>();
+        // A new install has no tables yet: they are created and filled once, and later starts
+        // keep what the player owns.
+        if (dbManager.Query<Cases>("SELECT name AS Name FROM sqlite_master WHERE type = ?", "table").Count == 0)
+        {
+            CreateDatabase();
+        }
     }
 
     public List<Weapon> SelectWeaponInCase() {

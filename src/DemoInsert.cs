@@ -41,6 +41,10 @@ public class DemoInsert : MonoBehaviour
         GUILayout.BeginVertical();
 
         GUILayout.BeginHorizontal();
+        GUILayout.Label("WeaponID : ", GUILayout.Width(150));
+        _newWeaponID = GUILayout.TextField(_newWeaponID, GUILayout.Width(200));
+        GUILayout.EndHorizontal();
+        GUILayout.BeginHorizontal();
         GUILayout.Label("WeaponName : ", GUILayout.Width(150));
         _newWeaponName = GUILayout.TextField(_newWeaponName, GUILayout.Width(200));
         GUILayout.EndHorizontal();
@@ -67,6 +71,11 @@ public class DemoInsert : MonoBehaviour
 
         // An empty or unparsable field falls back to 0. For example, "abc" for rarity is stored as
         // 0.
+        int weaponIDs;
+        if (!int.TryParse(_newWeaponID, out weaponIDs))
+        {
+            weaponIDs = 0;
+        }
         int weaponRarities;
         if (!int.TryParse(_newWeaponRarity, out weaponRarities))
         {
@@ -95,7 +104,7 @@ public class DemoInsert : MonoBehaviour
         // reloaded after each insert.
         if (GUILayout.Button("Insert", GUILayout.Width(100)))
         {
-            SaveWeaponStats(_newWeaponName, weaponRarities, weaponTypes, weaponStattracks, weaponPrices, weaponQualities);
+            SaveWeaponStats(weaponIDs, _newWeaponName, weaponRarities, weaponTypes, weaponStattracks, weaponPrices, weaponQualities);
             ResetGUI();
         }
         GUILayout.EndHorizontal();
@@ -126,6 +135,7 @@ public class DemoInsert : MonoBehaviour
     }
     private void ResetGUI()
     {
+        _newWeaponID = string.Empty;
         _newWeaponType = string.Empty;
         _newWeaponRarity = string.Empty;
         _newWeaponQuality = string.Empty;
@@ -136,10 +146,12 @@ public class DemoInsert : MonoBehaviour
         // next reset.
         _weaponList = new List<Weapon>(dbManager.Table<Weapon>().Select(ps => ps));
     }
-    private void SaveWeaponStats(string weaponName, int weaponRarities, int weaponTypes, bool weaponStattracks, float weaponPrices, int weaponQualities)
+    private void SaveWeaponStats(int weaponID, string weaponName, int weaponRarities, int weaponTypes, bool weaponStattracks, float weaponPrices, int weaponQualities)
     {
         Weapon newWeapon = new Weapon
         {
+            Id = weaponID,
+            SkinName = string.Empty,
             WeaponName = weaponName,
             Rarity = weaponRarities,
             Type = weaponTypes,

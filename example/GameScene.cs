@@ -30,7 +30,7 @@ public static class GameScene
         "TxtPriceSelected", "CaseSlotJackPot", "CaseImgRarityJackPot", "NameJackPot", "PriceJackPot",
     };
 
-    /// <summary>GameObject fields whose object shows a Text; the others show an Image.</summary>
+    /// <summary>GameObject fields whose object shows a Text; btOpenCase is a button, the others show an Image.</summary>
     static readonly HashSet<string> Texts = new HashSet<string>
     {
         "CaseImageNameTxt", "CaseTxtPrice", "txtCaseId", "TxtPriceSelected", "NameJackPot", "PriceJackPot", "txtSumPrice",
@@ -150,7 +150,7 @@ public static class GameScene
         bool prefab = Prefabs.Contains(name);
         var go = prefab ? UnityEngine.Scene.Prefab(name == "txtCaseId" ? "TextId" : name) : new GameObject(name);
         if (!prefab) go.transform.SetParent(owner.transform);
-        if (type == null) type = Texts.Contains(name) ? typeof(Text) : typeof(Image);
+        if (type == null) type = Texts.Contains(name) ? typeof(Text) : name == "btOpenCase" ? typeof(Button) : typeof(Image);
         if (type == typeof(Button)) go.AddComponent<Image>();
         if (!typeof(Transform).IsAssignableFrom(type)) go.AddComponent(type);
         go.SetActive(!Hidden.Contains(name));

@@ -69,7 +69,8 @@ public class Host
                     UnityEngine.Scene.RunFrames(float.Parse(words[1], CultureInfo.InvariantCulture));
                     return Changes();
                 case "click":
-                    var item = ((IList)Field(words[1], out _))[int.Parse(words[2])];
+                    // N counts the slots still there, as the player sees them.
+                    var item = ((IEnumerable)Field(words[1], out _)).Cast<UnityEngine.Object>().Where(o => o != null).ElementAt(int.Parse(words[2]));
                     var target = item is Component c ? c.gameObject : (GameObject)item;
                     ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
                     break;
@@ -91,7 +92,7 @@ public class Host
             }
         }
         catch (TargetInvocationException e) { UnityEngine.Debug.LogException(e.InnerException); }
-        catch (Exception e) when (e is NullReferenceException || e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+        catch (Exception e) when (e is NullReferenceException || e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is InvalidOperationException)
         {
             return "  ? " + line + ": " + e.Message + "\n";
         }
@@ -133,7 +134,8 @@ public class Host
         Snapshot();
         var output = new List<string>();
         foreach (var pair in shown)
-            if (oldShown.TryGetValue(pair.Key, out bool was) && was != pair.Value)
+            if (oldShown.TryGetValue(pair.Key, out bool was) && was != pair.Value
+                && (pair.Key.transform.parent == null || pair.Key.transform.parent.gameObject.activeInHierarchy))
                 output.Add((pair.Value ? "  shown " : "  hidden ") + Path(pair.Key));
         foreach (var pair in texts)
             if (pair.Value != "" && (!oldTexts.TryGetValue(pair.Key, out var was) || was != pair.Value))

@@ -452,9 +452,8 @@ public class CasesManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts an opening by case id: up to 20, 33 and 34 as cases, 21–27 as souvenir, 28–32 as
-    /// special. DustCase passes 31 and so counts as special. Ids such as 35 and 40 raise no counter
-    /// but still add the price to iCoin.
+    /// Counts an opening by case id: up to 20, 33 and 34 as cases, 21–27 and 31 (DustCase) as
+    /// souvenir, 28–32, 35 and 40 as special. Every opening adds the price to iCoin.
     /// </summary>
     private void AddStats()
     {
@@ -462,11 +461,11 @@ public class CasesManager : MonoBehaviour
         {
             GameData.Instance.iOpencases += 1;
         }
-        else if (this.idCaseCurrent >= 21 && this.idCaseCurrent <= 27)
+        else if ((this.idCaseCurrent >= 21 && this.idCaseCurrent <= 27) || this.idCaseCurrent == 31)
         {
             GameData.Instance.iOpenSouvernir += 1;
         }
-        else if (this.idCaseCurrent > 27 && this.idCaseCurrent <= 32)
+        else if ((this.idCaseCurrent > 27 && this.idCaseCurrent <= 32) || this.idCaseCurrent == 35 || this.idCaseCurrent == 40)
         {
             GameData.Instance.iOpenSpecial += 1;
         }

@@ -151,7 +151,7 @@ public class DeleteInventory : MonoBehaviour
         }
         else
         {
-            if (isSelectAll == true && dataSelected.Count == dataAllWeaonList.Count)
+            if (isSelectAll == true)
             {
                 txtSelectAll.text = "Select All";
                 dataSelected.Clear();

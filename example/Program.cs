@@ -41,6 +41,7 @@ public class Host
 {
     const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
     Dictionary<string, string> texts = new Dictionary<string, string>();
+    Dictionary<string, string> layout = new Dictionary<string, string>();
     Dictionary<GameObject, bool> shown = new Dictionary<GameObject, bool>();
     List<string> labels = new List<string>();
 
@@ -115,20 +116,26 @@ public class Host
     void Snapshot()
     {
         texts = new Dictionary<string, string>();
+        layout = new Dictionary<string, string>();
         shown = new Dictionary<GameObject, bool>();
         foreach (var go in UnityEngine.Scene.Objects.Where(o => o.InScene))
         {
             shown[go] = go.activeSelf;
             var text = go.GetComponent<Text>();
             if (text != null) texts[Path(go)] = text.text;
+            if (text != null) layout[Path(go) + " at"] = ((RectTransform)go.transform).anchoredPosition.ToString();
+            var grid = go.GetComponent<GridLayoutGroup>();
+            if (grid != null) layout[Path(go) + " cell size"] = grid.cellSize.ToString();
         }
         labels = GUILayout.Labels.ToList();
     }
 
-    /// <summary>What changed since the last snapshot, a line each.</summary>
+    /// <summary>What changed since the last snapshot, a line each: panels, texts, where a text
+    /// or a grid's cells moved, and GUI labels.</summary>
     string Changes()
     {
         var oldTexts = texts;
+        var oldLayout = layout;
         var oldShown = shown;
         var oldLabels = labels;
         Snapshot();
@@ -140,6 +147,9 @@ public class Host
         foreach (var pair in texts)
             if (pair.Value != "" && (!oldTexts.TryGetValue(pair.Key, out var was) || was != pair.Value))
                 output.Add("  " + pair.Key + ": " + pair.Value.Replace("\n", " / "));
+        foreach (var pair in layout)
+            if (oldLayout.TryGetValue(pair.Key, out var was) && was != pair.Value)
+                output.Add("  " + pair.Key + " " + pair.Value);
         var remaining = oldLabels.ToList();
         foreach (var label in labels)
             if (!remaining.Remove(label)) output.Add("  label: " + label);

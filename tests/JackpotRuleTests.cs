@@ -38,11 +38,16 @@ public class JackpotRuleTests
     }
 
     [Fact]
-    public void AStakeTakesTenItemsAtMostAndCanBeCancelled()
+    public void TheListPagesAndAStakeTakesTenItemsAtMostAndCanBeCancelled()
     {
         var play = new Play();
         for (int i = 0; i < 11; i++) play.Own(10, 1f);
         play.Run("JackpotManager.AddItemsButton");
+        Assert.True(Play.Object<JackpotManager>("btNext").activeSelf);
+        play.Run("JackpotManager.Next");
+        Assert.False(Play.Object<JackpotManager>("btNext").activeSelf);
+        Assert.True(Play.Object<JackpotManager>("btPreviour").activeSelf);
+        play.Run("JackpotManager.Previour");
         for (int i = 0; i < 11; i++) play.Run("click JackpotManager.slots 0");
         var jackpot = Play.Get<JackpotManager>();
         Assert.Equal(10, jackpot.dataJackPotSelected.Count);

@@ -240,7 +240,7 @@ public class JobTests
         play.Run("type DemoInsert._newWeaponID 2000", "type DemoInsert._newWeaponName AK-47", "type DemoInsert._newWeaponRarity 3", "type DemoInsert._newWeaponType 2", "press Insert");
         string shown = play.Run("type DemoInsert._newWeaponID 2001", "type DemoInsert._newWeaponName Nova", "type DemoInsert._newWeaponRarity abc", "press Insert");
         Assert.Contains("label: Nova", shown);
-        var rows = Play.Get<SimpleSQLManager>().Query<Weapon>("SELECT * FROM Weapon WHERE Id >= 2000");
+        var rows = Play.Get<SimpleSQLManager>().Query<Weapon>("SELECT * FROM Weapon WHERE Id >= ?", 2000);
         Assert.Equal(new[] { "AK-47 3 2", "Nova 0 0" }, rows.Select(w => w.WeaponName + " " + w.Rarity + " " + w.Type));
         Assert.Equal(new[] { "AK-47", "3", "2", "Nova", "0", "0" }, GUILayout.Labels.Skip(GUILayout.Labels.Count - 6));
     }

@@ -122,10 +122,15 @@ public class Host
         {
             shown[go] = go.activeSelf;
             var text = go.GetComponent<Text>();
-            if (text != null) texts[Path(go)] = text.text;
-            if (text != null) layout[Path(go) + " at"] = ((RectTransform)go.transform).anchoredPosition.ToString();
             var grid = go.GetComponent<GridLayoutGroup>();
-            if (grid != null) layout[Path(go) + " cell size"] = grid.cellSize.ToString();
+            if (text == null && grid == null) continue;
+            string path = Path(go);
+            if (text != null)
+            {
+                texts[path] = text.text;
+                layout[path + " at"] = ((RectTransform)go.transform).anchoredPosition.ToString();
+            }
+            if (grid != null) layout[path + " cell size"] = grid.cellSize.ToString();
         }
         labels = GUILayout.Labels.ToList();
     }

@@ -68,6 +68,7 @@ public class CasesManager : MonoBehaviour
         // Started by name, so renaming WaitFor breaks this call without a compile error. The slots
         // appear over time, but the buckets below are built from the fetched list at once and
         // don't wait for them.
+        base.StopCoroutine("WaitFor");
         base.StartCoroutine("WaitFor");
         this.WeaponByRarity();
         // AddStats reads this id to pick the counter to raise.

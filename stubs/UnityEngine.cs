@@ -152,8 +152,17 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Scene.StartCoroutine(this, routine);
 
-        public Coroutine StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Scene.Flags).Invoke(this, null));
+        public Coroutine StartCoroutine(string methodName)
+        {
+            var c = StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Scene.Flags).Invoke(this, null));
+            c.name = methodName;
+            return c;
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (var c in Scene.coroutines.Where(c => c.owner == this && c.name == methodName)) c.stopped = true;
+        }
 
         public void StopAllCoroutines()
         {
@@ -165,6 +174,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string name;
         internal float resumeAt;
         internal bool stopped;
     }

@@ -30,6 +30,17 @@ public class CaseRuleTests
     }
 
     [Fact]
+    public void ChoosingACaseWhileTheLastFillsListsOnlyTheNewCase()
+    {
+        var play = new Play();
+        var cases = Play.Get<CasesManager>();
+        play.Run("CasesManager.Chroma3Case", "CasesManager.Falchion", "wait 1");
+        Assert.Equal(cases.weaponsFetchByID.Select(w => w.WeaponName + "\n" + w.SkinName),
+            cases.slots.Select(slot => slot.transform.GetChild(2).GetComponent<UnityEngine.UI.Text>().text));
+        Assert.All(cases.slots, slot => Assert.Equal(3, slot.transform.childCount));
+    }
+
+    [Fact]
     public void TheWearAndPriceComeFromOneNonZeroPriceSlot()
     {
         var play = new Play();

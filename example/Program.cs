@@ -32,6 +32,7 @@ public static class Program
             Console.WriteLine("> " + line);
             Console.Write(host.Run(line));
         }
+        Application.Quit();
         return 0;
     }
 }

@@ -227,6 +227,7 @@ namespace UnityEngine
             coroutines.Clear();
             DG.Tweening.DOTween.KillAll();
             ObjectPool.Clear();
+            PlayerPrefs.Load();
             loading = true;
             try { build(); }
             finally { loading = false; }
@@ -413,9 +414,41 @@ namespace UnityEngine
     }
 
     /// <summary>Kept in memory for the process.</summary>
+    /// <summary>
+    /// Held in memory; read from the file prefs.json in Application.persistentDataPath when a scene
+    /// loads, and written there on Application.Quit, as Unity writes them on quit.
+    /// </summary>
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static string FilePath => System.IO.Path.Combine(Application.persistentDataPath, "prefs.json");
+
+        internal static void Load()
+        {
+            values.Clear();
+            if (Application.persistentDataPath == null || !System.IO.File.Exists(FilePath)) return;
+            foreach (var kv in System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(System.IO.File.ReadAllText(FilePath)))
+            {
+                string v = kv.Value.Substring(2);
+                values[kv.Key] = kv.Value[0] switch
+                {
+                    'i' => int.Parse(v, CultureInfo.InvariantCulture),
+                    'f' => float.Parse(v, CultureInfo.InvariantCulture),
+                    _ => v,
+                };
+            }
+        }
+
+        internal static void Save()
+        {
+            if (Application.persistentDataPath == null) return;
+            System.IO.File.WriteAllText(FilePath, System.Text.Json.JsonSerializer.Serialize(values.ToDictionary(kv => kv.Key, kv => kv.Value switch
+            {
+                int i => "i:" + i.ToString(CultureInfo.InvariantCulture),
+                float f => "f:" + f.ToString("R", CultureInfo.InvariantCulture),
+                _ => "s:" + kv.Value,
+            })));
+        }
 
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
@@ -439,6 +472,9 @@ namespace UnityEngine
         public static string identifier => "com.example.cases";
 
         public static void OpenURL(string url) { Console.Error.WriteLine("OpenURL: " + url); }
+
+        /// <summary>Ends the game: writes PlayerPrefs to disk, as Unity does on quit.</summary>
+        public static void Quit() { PlayerPrefs.Save(); }
     }
 
     public static class Debug

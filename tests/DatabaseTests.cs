@@ -6,15 +6,18 @@ using Xunit;
 public class DatabaseTests
 {
     [Fact]
-    public void ASecondStartKeepsTheItemsAndDoesNotSeedAgain()
+    public void ASecondStartKeepsTheItemsTheProfileAndStatsAndDoesNotSeedAgain()
     {
         var first = new Play();
-        first.Run("UiManager.OpenCaseRunButton", "ScrollViewRun.ButtonStartRunCase", "wait 7");
+        first.Run("type PlayerProfile.NameTextFeild Ana", "PlayerProfile.GetName", "UiManager.OpenCaseRunButton", "ScrollViewRun.ButtonStartRunCase", "wait 7");
         var item = Assert.Single(first.Owned());
         int weapons = Play.Get<SimpleSQLManager>().Query<Weapon>("SELECT * FROM Weapon").Count;
+        UnityEngine.Application.Quit();
         var second = new Play(dataPath: first.DataPath);
-        second.Run("UiManager.TabInventory");
+        second.Run("UiManager.TabInventory", "InventoryManager.OpenStats");
         Assert.Equal("1 items", Play.Text<InventoryManager>("txtNumberItem"));
+        Assert.Equal("1", Play.Text<StatsManager>("CaseOpened"));
+        Assert.Equal("Ana", GameData.Instance.NamePlayer);
         Assert.Equal(item.WeaponName, Assert.Single(second.Owned()).WeaponName);
         Assert.Equal(weapons, Play.Get<SimpleSQLManager>().Query<Weapon>("SELECT * FROM Weapon").Count);
     }

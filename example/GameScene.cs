@@ -55,6 +55,24 @@ public static class GameScene
         new[] { "InventoryManager.btPreviour", "NextpageInventory.btPreviour" },
     };
 
+    /// <summary>The scene's buttons that call a manager's handler: handler, then button.</summary>
+    public static readonly Dictionary<string, string> Buttons = new Dictionary<string, string>
+    {
+        { "ContractManager.TradeUpClick", "ContractManager.TradeUpbtn" }, { "ContractManager.CancelContract", "ContractManager.Cancelbtn" },
+        { "ContractManager.Next", "ContractManager.Nextbtn" }, { "ContractManager.Previour", "ContractManager.Priviourbtn" },
+        { "JackpotManager.UpdateWeaponJackPot", "JackpotManager.AddUpbtn" }, { "JackpotManager.Auto", "JackpotManager.btStartJackPot" },
+        { "JackpotManager.JackPotCancelBtn", "JackpotManager.Cancelbtn" }, { "JackpotManager.Next", "JackpotManager.btNext" },
+        { "JackpotManager.Previour", "JackpotManager.btPreviour" }, { "NextpageInventory.Next", "InventoryManager.btNext" },
+        { "NextpageInventory.Previour", "InventoryManager.btPreviour" }, { "DeleteInventory.OnDelete", "DeleteInventory.StartDeletebtn" },
+        { "ScrollViewRun.ButtonStartRunCase", "ScrollViewRun.btOpenCase" }, { "UiManager.ClickConfirm", "CasesManager.btConfirm" },
+    };
+
+    /// <summary>Buttons that the scene starts with disabled; the scripts enable them.</summary>
+    static readonly HashSet<string> Disabled = new HashSet<string>
+    {
+        "ContractManager.TradeUpbtn", "ContractManager.Cancelbtn", "JackpotManager.AddUpbtn", "JackpotManager.btStartJackPot",
+    };
+
     static Dictionary<Type, Component> scene;
     static SimpleSQLManager db;
 
@@ -69,6 +87,7 @@ public static class GameScene
     public static void LoadDebug(string dataPath)
     {
         Application.persistentDataPath = dataPath;
+        scene = null;
         UnityEngine.Scene.Load(() =>
         {
             new GameObject("DB Manager").AddComponent<SimpleSQLManager>();
@@ -121,6 +140,21 @@ public static class GameScene
         foreach (var component in scene.Values) Wire(component);
         foreach (var pair in Shared) Set(Owner(pair[1]), Name(pair[1]), Owner(pair[0]).GetType().GetField(Name(pair[0]), Fields).GetValue(Owner(pair[0])));
         Set(scene[typeof(NextpageInventory)], "panel", ((InventoryManager)scene[typeof(InventoryManager)]).SlotPanel.transform);
+        foreach (var pair in Buttons)
+        {
+            var go = Button(pair.Key);
+            var button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+            button.interactable = !Disabled.Contains(pair.Value);
+            button.onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), Owner(pair.Key), Name(pair.Key)));
+        }
+    }
+
+    /// <summary>The button object that calls the handler Type.Method, or null.</summary>
+    public static GameObject Button(string handler)
+    {
+        if (scene == null || !Buttons.TryGetValue(handler, out var path)) return null;
+        var value = Owner(path).GetType().GetField(Name(path), Fields).GetValue(Owner(path));
+        return value as GameObject ?? ((Component)value).gameObject;
     }
 
     static CasesManager Case => (CasesManager)scene[typeof(CasesManager)];

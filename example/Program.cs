@@ -86,6 +86,16 @@ public class Host
                     GUILayout.Press(string.Join(" ", words.Skip(1)));
                     break;
                 default:
+                    // A handler of one of the scene's buttons is pressed through that button, which
+                    // takes no click while it is disabled or hidden.
+                    var button = GameScene.Button(words[0]);
+                    if (button != null)
+                    {
+                        string state = !button.activeInHierarchy ? "hidden" : !button.GetComponent<Button>().interactable ? "disabled" : null;
+                        ExecuteEvents.Execute(button, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+                        if (state != null) return "  " + Path(button) + " is " + state + "\n" + Changes();
+                        break;
+                    }
                     var component = Find(words[0].Split('.')[0]);
                     var method = component.GetType().GetMethod(words[0].Split('.')[1], BindingFlags.Instance | BindingFlags.Public);
                     var parameters = method.GetParameters();

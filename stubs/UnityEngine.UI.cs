@@ -61,11 +61,15 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } =
             (handler, data) => handler.OnPointerClick((PointerEventData)data);
 
-        /// <summary>Calls the function on every component of target that handles T.</summary>
+        /// <summary>Calls the function on every component of target that handles T; an exception is logged, as Unity does.</summary>
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             var handlers = target.GetComponents().OfType<T>().ToList();
-            foreach (var h in handlers) functor(h, eventData);
+            foreach (var h in handlers)
+            {
+                try { functor(h, eventData); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             return handlers.Count > 0;
         }
     }

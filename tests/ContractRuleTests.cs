@@ -22,6 +22,20 @@ public class ContractRuleTests
     }
 
     [Fact]
+    public void TradeUpTakesNoClickBelowTenItems()
+    {
+        var play = new Play();
+        for (int i = 0; i < 10; i++) play.Own(10);
+        play.Run("UiManager.TabContrack", "ContractManager.Ct_MilSpec");
+        Assert.Equal("  ContractManager/TradeUpbtn is disabled\n", play.Run("ContractManager.TradeUpClick"));
+        for (int i = 0; i < 10; i++) play.Run("click ContractManager.slots 0");
+        play.Run("click ContractManager.slots2 0");
+        Assert.Equal("  ContractManager/TradeUpbtn is disabled\n", play.Run("ContractManager.TradeUpClick"));
+        Assert.False(Play.Object<ContractManager>("PopupInfoCase").activeSelf);
+        Assert.Equal(0f, GameData.Instance.exp);
+    }
+
+    [Fact]
     public void PagesHoldNineItems()
     {
         var play = new Play();

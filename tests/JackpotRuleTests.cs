@@ -62,6 +62,20 @@ public class JackpotRuleTests
     }
 
     [Fact]
+    public void ThePotStartsOnlyOnceAStakeIsConfirmed()
+    {
+        var play = new Play();
+        play.Own(10);
+        play.Run("JackpotManager.AddItemsButton");
+        Assert.Equal("  JackpotManager/btStartJackPot is disabled\n", play.Run("JackpotManager.Auto"));
+        play.Run("click JackpotManager.slots 0", "JackpotManager.UpdateWeaponJackPot", "JackpotManager.JackPotCancelBtn");
+        Assert.Equal("  JackpotManager/btStartJackPot is disabled\n", play.Run("JackpotManager.Auto"));
+        play.Run("wait 5");
+        Assert.False(Play.Get<JackpotManager>().isJackPot);
+        Assert.False(Play.Object<JackpotManager>("TitStartingJackPot").activeSelf);
+    }
+
+    [Fact]
     public void AWinStoresThePotsItemsAndAddsTheCoins()
     {
         var play = new Play(seed: 3);

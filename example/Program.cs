@@ -104,7 +104,7 @@ public class Host
             }
         }
         catch (TargetInvocationException e) { UnityEngine.Debug.LogException(e.InnerException); }
-        catch (Exception e) when (e is NullReferenceException || e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is InvalidOperationException)
+        catch (Exception e) when (e is NullReferenceException || e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is InvalidOperationException || e is InvalidCastException)
         {
             return "  ? " + line + ": " + e.Message + "\n";
         }
@@ -132,22 +132,20 @@ public class Host
         foreach (var go in UnityEngine.Scene.Objects.Where(o => o.InScene))
         {
             shown[go] = go.activeSelf;
-            var text = go.GetComponent<Text>();
-            var grid = go.GetComponent<GridLayoutGroup>();
-            if (text == null && grid == null) continue;
             string path = Path(go);
-            if (text != null)
-            {
-                texts[path] = text.text;
-                layout[path + " at"] = ((RectTransform)go.transform).anchoredPosition.ToString();
-            }
+            layout[path + " at"] = ((Vector2)go.transform.localPosition).ToString();
+            string text = go.GetComponent<Text>()?.text ?? go.GetComponent<InputField>()?.text;
+            if (text != null) texts[path] = text;
+            var grid = go.GetComponent<GridLayoutGroup>();
             if (grid != null) layout[path + " cell size"] = grid.cellSize.ToString();
+            var image = go.GetComponent<Image>();
+            if (image != null) layout[path + " image:"] = image.sprite?.name;
         }
         labels = GUILayout.Labels.ToList();
     }
 
-    /// <summary>What changed since the last snapshot, a line each: panels, texts, where a text
-    /// or a grid's cells moved, and GUI labels.</summary>
+    /// <summary>What changed since the last snapshot, a line each: panels, texts and input fields,
+    /// where an object or a grid's cells moved, the picture an image shows, and GUI labels.</summary>
     string Changes()
     {
         var oldTexts = texts;

@@ -138,7 +138,7 @@ public static class GameScene
         Set(scene[typeof(ContractManager)], "CaseSlot2", Slot<CancelContract>("ContractSlot", s => s.Click));
 
         foreach (var component in scene.Values) Wire(component);
-        foreach (var pair in Shared) Set(Owner(pair[1]), Name(pair[1]), Owner(pair[0]).GetType().GetField(Name(pair[0]), Fields).GetValue(Owner(pair[0])));
+        foreach (var pair in Shared) Set(Owner(pair[1]), Name(pair[1]), Get(pair[0]));
         Set(scene[typeof(NextpageInventory)], "panel", ((InventoryManager)scene[typeof(InventoryManager)]).SlotPanel.transform);
         foreach (var pair in Buttons)
         {
@@ -153,7 +153,7 @@ public static class GameScene
     public static GameObject Button(string handler)
     {
         if (scene == null || !Buttons.TryGetValue(handler, out var path)) return null;
-        var value = Owner(path).GetType().GetField(Name(path), Fields).GetValue(Owner(path));
+        var value = Get(path);
         return value as GameObject ?? ((Component)value).gameObject;
     }
 
@@ -162,6 +162,7 @@ public static class GameScene
     static string Name(string path) => path.Split('.')[1];
 
     static void Set(Component owner, string field, object value) => owner.GetType().GetField(field, Fields).SetValue(owner, value);
+    static object Get(string path) => Owner(path).GetType().GetField(Name(path), Fields).GetValue(Owner(path));
 
     /// <summary>Gives every serialized field that is still empty an object of its type.</summary>
     static void Wire(Component owner)

@@ -413,7 +413,6 @@ namespace UnityEngine
         public static float Range(float min, float max) => min + (float)(rng.Next() / (double)(int.MaxValue - 1)) * (max - min);
     }
 
-    /// <summary>Kept in memory for the process.</summary>
     /// <summary>
     /// Held in memory; read from the file prefs.json in Application.persistentDataPath when a scene
     /// loads, and written there on Application.Quit, as Unity writes them on quit.

@@ -232,9 +232,12 @@ public class ScrollViewRun : MonoBehaviour {
         CaseRun.SetActive(true);
 
         // If a spin is already running, its coroutine checks isAuto when it ends and chains the
-        // next spin.
+        // next spin. A chain whose spin has ended is stopped first, so only one chain runs.
         if (!isRun)
+        {
+            StopAllCoroutines();
             Auto();
+        }
 
     }
     void Auto()

@@ -70,8 +70,9 @@ public class JobTests
         Assert.Contains("shown ScrollViewRun/PopupBuyTime", play.Run("UiManager.StartGame", "ScrollViewRun.StartAutoRunButton"));
         play.Run("ScrollViewRun.ExitPopupBuyTime", "PlayerProfile.AddAds");
         Assert.Equal("10:00", Play.Text<ScrollViewRun>("txtTimeAuto"));
-        play.Run("ScrollViewRun.StartAutoRunButton", "wait 25");
-        Assert.True(play.Owned().Count >= 2);
+        // Stopped and started again while the first item shows, auto still runs one spin at a time.
+        play.Run("ScrollViewRun.StartAutoRunButton", "wait 6.5", "ScrollViewRun.StartAutoRunButton", "ScrollViewRun.StartAutoRunButton", "wait 20");
+        Assert.Equal(3, play.Owned().Count);
         Assert.InRange(GameData.Instance.AutoTime.TotalSeconds, 570, 580);
         Assert.Equal("09:3", Play.Text<ScrollViewRun>("txtTimeAuto").Substring(0, 4));
         play.Run("ScrollViewRun.StartAutoRunButton");

@@ -1,7 +1,6 @@
 /// <summary>
 /// Seeds the CaseWeapon links: each case's own weapon rows, then, for a weapon case, the rare
-/// special item row whose knife it draws. That row is linked last, and the jackpot never draws the
-/// last weapon of a case. The knives case holds one row of each knife.
+/// special item row whose knife it draws, linked last. The knives case holds one row of each knife.
 /// </summary>
 public class CreateCaseWeapon
 {

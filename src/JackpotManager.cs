@@ -678,10 +678,9 @@ public class JackpotManager : MonoBehaviour
         {
             weaponSelectToRandom = AppDataManager.Instance.FetchWeaponByID(index);
         }
-        // The int Range excludes its upper bound, so the last weapon of the fetched group is never
-        // picked; a group with a single weapon yields index 0 through Range(0, 0), which returns
-        // 0.
-        weaponRandomed = weaponSelectToRandom[UnityEngine.Random.Range(0, weaponSelectToRandom.Count - 1)];
+        // The int Range excludes its upper bound, so every weapon of the fetched group can be
+        // picked.
+        weaponRandomed = weaponSelectToRandom[UnityEngine.Random.Range(0, weaponSelectToRandom.Count)];
         listPrice.Clear();
         // A price of 0 marks an unused wear slot, and both tier bounds are inclusive, so a price
         // equal to a boundary such as 3 or 15 qualifies for two neighbouring tiers.
@@ -734,10 +733,8 @@ public class JackpotManager : MonoBehaviour
         }
         else
         {
-            // The upper bound is exclusive here as well, so with several matching price slots the
-            // last one is never chosen; with exactly one slot, Range(0, 0) returns 0 and that slot
-            // is used.
-            int ran = UnityEngine.Random.Range(0, listPrice.Count - 1);
+            // The upper bound is exclusive here as well, so any matching price slot can be chosen.
+            int ran = UnityEngine.Random.Range(0, listPrice.Count);
             switch (listPrice[ran])
             {
                 case 1:

@@ -27,6 +27,27 @@ public class JackpotRuleTests
     }
 
     [Fact]
+    public void AnyWeaponOfTheGroupAndAnyPriceSlotOfTheTierCanBeDrawn()
+    {
+        new Play();
+        var jackpot = Play.Get<JackpotManager>();
+        var lastOfGroups = Enumerable.Range(1, 34).Select(id => AppDataManager.Instance.FetchWeaponByID(id)).Where(g => g.Count > 0).Select(g => g.Last().Id).ToList();
+        var drawn = new List<Weapon>();
+        var slot10 = new List<bool>();
+        for (int i = 0; i < 60; i++)
+        {
+            jackpot.iMode = i % 2 == 0 ? 0 : 3;
+            jackpot.StartJackPotbtn();
+            var weapon = (Weapon)Play.Field(jackpot, "weaponRandomed");
+            drawn.Add(weapon);
+            // In the 0-3 tier a weapon whose ninth price fits has several fitting slots, the tenth last.
+            slot10.Add(jackpot.iMode == 0 && weapon.Price9 <= 3 && (float)Play.Field(jackpot, "priceCurrent") == weapon.Price10);
+        }
+        Assert.Contains(drawn, w => lastOfGroups.Contains(w.Id));
+        Assert.Contains(true, slot10);
+    }
+
+    [Fact]
     public void TheModeCyclesBackToEasy()
     {
         var play = new Play();

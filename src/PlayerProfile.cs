@@ -42,6 +42,13 @@ public class PlayerProfile : MonoBehaviour
         // This is a global screen setting and stays in effect after this screen closes.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
+    void OnDestroy()
+    {
+        // GameData outlives this screen, so its events must not keep calling a destroyed one.
+        GameData.Instance.OnExpChangedEvent -= UpdateExp;
+        GameData.Instance.OnLevelChangedEvent -= UpdateRank;
+        GameData.Instance.OnAvataChangedEvent -= UpdateAvata;
+    }
     private void UpdateExp(float value)
     {
         // Raises at most one level per call. The surplus is dropped because exp resets to 0.

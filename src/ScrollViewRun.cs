@@ -93,6 +93,11 @@ public class ScrollViewRun : MonoBehaviour {
         UpdateAutoTime(GameData.Instance.AutoTime);
     }
 
+    void OnDestroy()
+    {
+        GameData.Instance.AutoTimeListener -= UpdateAutoTime;
+    }
+
     // Update is called once per frame
     void Update()
     {

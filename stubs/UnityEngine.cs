@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): a plain scene of GameObjects and components with
-// Unity's call order (Awake, Start, Update, coroutines, OnGUI) on a simulated clock. It renders
-// nothing. Only the members that the game's scripts and the example host use are here.
+// Unity's call order (Awake, Start, Update, coroutines, OnGUI, OnDestroy) on a simulated clock. It
+// renders nothing. Only the members that the game's scripts and the example host use are here.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -327,6 +327,7 @@ namespace UnityEngine
             if (go.destroyed) return;
             foreach (Transform child in go.transform) Destroy(child.gameObject);
             go.destroyed = true;
+            foreach (var b in go.components.OfType<MonoBehaviour>()) if (b.awoken && !b.destroyed) Call(b, "OnDestroy");
             foreach (var c in go.components) c.destroyed = true;
             foreach (var c in coroutines.Where(c => c.owner.gameObject == go)) c.stopped = true;
             go.transform.SetParent(null);

@@ -22,6 +22,10 @@ public class ProfileRuleTests
         Assert.True(Play.Object<PlayerProfile>("PopupRankUp").activeSelf);
         play.Run("wait 6");
         Assert.False(Play.Object<PlayerProfile>("PopupRankUp").activeSelf);
+        // The scene loaded again over the same game data: its own profile shows the next rank up.
+        play.Host.Start(false, play.DataPath);
+        GameData.Instance.exp += 500f;
+        Assert.True(Play.Object<PlayerProfile>("PopupRankUp").activeSelf);
         GameData.Instance.level = 18;
         GameData.Instance.exp = 7000f;
         Assert.Equal(18, GameData.Instance.level);

@@ -140,6 +140,8 @@ public static class GameScene
         foreach (var component in scene.Values) Wire(component);
         foreach (var pair in Shared) Set(Owner(pair[1]), Name(pair[1]), Get(pair[0]));
         Set(scene[typeof(NextpageInventory)], "panel", ((InventoryManager)scene[typeof(InventoryManager)]).SlotPanel.transform);
+        // The contract's page buttons scroll the same list that LoadWeaponByContract moves back up.
+        Set(scene[typeof(ContractManager)], "panel", ((GameObject)Get("ContractManager.SlotPanel")).transform);
         foreach (var pair in Buttons)
         {
             var go = Button(pair.Key);
@@ -171,7 +173,7 @@ public static class GameScene
         {
             if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
             string path = owner.GetType().Name + "." + f.Name;
-            if (path == "NextpageInventory.panel" || Shared.Any(pair => pair[1] == path)) continue;
+            if (path == "NextpageInventory.panel" || path == "ContractManager.panel" || Shared.Any(pair => pair[1] == path)) continue;
             var value = f.GetValue(owner);
             if (value != null && !(value is UnityEngine.Object o && o == null)) continue;
             if (f.FieldType == typeof(SimpleSQLManager)) f.SetValue(owner, db);

@@ -377,8 +377,9 @@ public class ContractManager : MonoBehaviour
         }
         // Mathf.Lerp clamps t to 1, and t = deltaTime * 1000 reaches 1 once a frame lasts 1 ms or
         // more. At 60 fps, t is about 16.7, so the panel jumps straight to the target. Each page
-        // is 450 units high. Example: ipageMax 3 and ipage 1 shift it by 900.
-        float valuePos = Mathf.Lerp(panel.anchoredPosition.y, panel.anchoredPosition.y + 450 * (ipageMax - ipage), Time.deltaTime * 1000f);
+        // is 450 units high, and the redraw left the panel on the first page. Example: ipageMax 3
+        // shifts it by 900.
+        float valuePos = Mathf.Lerp(panel.anchoredPosition.y, panel.anchoredPosition.y + 450 * (ipageMax - 1), Time.deltaTime * 1000f);
         Vector2 posPanel = new Vector2(panel.anchoredPosition.x, valuePos);
         panel.anchoredPosition = posPanel;
 

@@ -50,6 +50,11 @@ public class ContractRuleTests
         Assert.True(Play.Object<ContractManager>("Priviourbtn").activeSelf);
         play.Run("ContractManager.Previour");
         Assert.False(Play.Object<ContractManager>("Priviourbtn").activeSelf);
+        // An item taken back from the contract on page 2 leaves the list on its last page.
+        play.Own(11);
+        play.Run("ContractManager.Ct_Restricted", "click ContractManager.slots 0", "ContractManager.Next", "click ContractManager.slots2 0");
+        Assert.Equal(450f, Play.Object<ContractManager>("panel").transform.position.y);
+        Assert.False(Play.Object<ContractManager>("Nextbtn").activeSelf);
     }
 
     [Fact]

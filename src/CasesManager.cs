@@ -255,9 +255,9 @@ public class CasesManager : MonoBehaviour
             this.arrSumWeight[i] = this.arrSumWeight[i - 1] + this.arrWeight[i - 1];
         }
 
-        // The int overload of Range excludes its max, so the +1 lets the roll reach the total
-        // itself.
-        int randomInt = UnityEngine.Random.Range(0, this.arrSumWeight[this.arrSumWeight.Length - 1]+1);
+        // The int overload of Range excludes its max, so the roll stays below the total and
+        // always falls in one interval.
+        int randomInt = UnityEngine.Random.Range(0, this.arrSumWeight[this.arrSumWeight.Length - 1]);
         this.WeaponRarity = this.weaponsFetchByID[Compare(randomInt, this.arrSumWeight)];
     }
 

@@ -459,6 +459,7 @@ public class ContractManager : MonoBehaviour
         int randomRange = Random.Range(0, listNameCaseSelected.Count);
         SwictNameCase(listNameCaseSelected[randomRange]);
         weaponSelect = AppDataManager.Instance.FetchWeaponByID(idNameCaseSelect);
+        ListWeaponByRarity.Clear();
         foreach (Weapon w in weaponSelect)
         {
             if (w.Rarity == idRarityCurrent + 1)
@@ -669,7 +670,7 @@ public class ContractManager : MonoBehaviour
                 break;
             case 10:
                 priceCurrent = WeaponShowSave.Price10;
-                qualityName = "Battle-Scarred";
+                qualityName = "Battle Scarred";
                 break;
         }
 

@@ -14,7 +14,7 @@ public class ScrollJackPot : MonoBehaviour
     public float[] distance;
     public float[] distRepositon;
     private bool dragging = false;
-    private int bttnDistance;
+    private float bttnDistance;
     private int minButtonNum;
     private int bttnLength;
     private float limitX;
@@ -93,9 +93,8 @@ public class ScrollJackPot : MonoBehaviour
         distance = new float[bttnLength];
         distRepositon = new float[bttnLength];
 
-        // Needs at least two slots and assumes even spacing, taken from the first pair and
-        // truncated to whole units.
-        bttnDistance = (int)Mathf.Abs(bttn[1].GetComponent<RectTransform>().position.x - bttn[0].GetComponent<RectTransform>().position.x);
+        // Needs at least two slots and assumes even spacing, taken from the first pair.
+        bttnDistance = Mathf.Abs(bttn[1].GetComponent<RectTransform>().position.x - bttn[0].GetComponent<RectTransform>().position.x);
 
         // Half the strip's width plus a margin of 5; e.g. 10 slots 100 apart give 505.
         limitX = (bttnDistance * bttnLength / 2) + 5;

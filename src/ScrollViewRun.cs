@@ -16,7 +16,7 @@ public class ScrollViewRun : MonoBehaviour {
     public float[] distRepositon;   //Child Image Distance from the center image for reposition
 
     private bool dragging = false; //Bool to check the drag
-    private int bttnDistance;   //Distance between two child images
+    private float bttnDistance;   //Distance between two child images
 
     private int minButtonNum;   //Button to be snapped to
     private int bttnLength; //To store the length of the images taken
@@ -80,10 +80,9 @@ public class ScrollViewRun : MonoBehaviour {
         distRepositon = new float[bttnLength];
 
         //For Getting the distance betweenTwo childern
-        bttnDistance = (int)System.Math.Abs(bttn[1].GetComponent<RectTransform>().position.x - bttn[0].GetComponent<RectTransform>().position.x);
+        bttnDistance = System.Math.Abs(bttn[1].GetComponent<RectTransform>().position.x - bttn[0].GetComponent<RectTransform>().position.x);
         time = timeCurrent;
-        // Half the strip width plus a margin, in integer math. Ten cards 200 apart give 200 * 10 /
-        // 2 + 5 = 1005.
+        // Half the strip width plus a margin. Ten cards 200 apart give 200 * 10 / 2 + 5 = 1005.
         limitX = bttnDistance * bttnLength / 2 + 5;
 
         PosCenterX = panel.parent.GetComponent<RectTransform>().anchoredPosition.x;

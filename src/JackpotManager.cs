@@ -775,7 +775,7 @@ public class JackpotManager : MonoBehaviour
                     break;
                 case 10:
                     priceCurrent = weaponRandomed.Price10;
-                    qualityName = "Battle-Scarred";
+                    qualityName = "Battle Scarred";
                     break;
                 default:
                     break;
@@ -918,7 +918,7 @@ public class JackpotManager : MonoBehaviour
         // The lerp factor of deltaTime * 1000 is above 1 at any normal frame rate, and Mathf.Lerp
         // clamps it to 1, so the panel jumps straight to the target offset.
         float lerp = Mathf.Lerp(panelLineWeapon.anchoredPosition.y, panelLineWeapon.anchoredPosition.y + 31f, Time.deltaTime * 1000);
-        Vector2 pos = new Vector2(panel.anchoredPosition.x, lerp);
+        Vector2 pos = new Vector2(panelLineWeapon.anchoredPosition.x, lerp);
         panelLineWeapon.anchoredPosition = pos;
     }
     public void Previour()

@@ -564,7 +564,7 @@ public class CasesManager : MonoBehaviour
                 break;
             case 10:
                 this.priceCurrent = this.WeaponShowSave.Price10;
-                this.qualityName = "Battle-Scarred";
+                this.qualityName = "Battle Scarred";
                 break;
         }
 

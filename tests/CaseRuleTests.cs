@@ -47,7 +47,7 @@ public class CaseRuleTests
         var cases = Play.Get<CasesManager>();
         var weapon = AppDataManager.Instance.dicWeapon[14];
         float[] prices = { weapon.Price1, weapon.Price2, weapon.Price3, weapon.Price4, weapon.Price5, weapon.Price6, weapon.Price7, weapon.Price8, weapon.Price9, weapon.Price10 };
-        string[] wears = { "Factory New", "Minimal Wear", "Field Tested", "Well Worm", "Battle Scarred", "Factory New", "Minimal Wear", "Field Tested", "Well Worm", "Battle-Scarred" };
+        string[] wears = { "Factory New", "Minimal Wear", "Field Tested", "Well Worm", "Battle Scarred", "Factory New", "Minimal Wear", "Field Tested", "Well Worm", "Battle Scarred" };
         for (int i = 0; i < 40; i++)
         {
             cases.weaponsRun.Clear();

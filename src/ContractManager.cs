@@ -142,9 +142,10 @@ public class ContractManager : MonoBehaviour
     {
         PanelInventory.SetActive(false);
         PanelContent.SetActive(true);
-        // The list is reset to the height captured in Start, so a reload always starts at the
-        // first page.
+        // The list is reset to the height captured in Start and the page to 1, so a reload always
+        // starts at the first page.
         SlotPanel.transform.position = new Vector2(SlotPanel.transform.position.x, PanelPos);
+        ipage = 1;
         // Old slot objects are destroyed before the list is cleared. Clearing alone would leave
         // them in the scene under SlotPanel.
         for (int i = 0; i < slots.Count; i++) //kho
@@ -377,9 +378,8 @@ public class ContractManager : MonoBehaviour
         }
         // Mathf.Lerp clamps t to 1, and t = deltaTime * 1000 reaches 1 once a frame lasts 1 ms or
         // more. At 60 fps, t is about 16.7, so the panel jumps straight to the target. Each page
-        // is 450 units high, and the redraw left the panel on the first page. Example: ipageMax 3
-        // shifts it by 900.
-        float valuePos = Mathf.Lerp(panel.anchoredPosition.y, panel.anchoredPosition.y + 450 * (ipageMax - 1), Time.deltaTime * 1000f);
+        // is 450 units high. Example: ipageMax 3 and ipage 1 shift it by 900.
+        float valuePos = Mathf.Lerp(panel.anchoredPosition.y, panel.anchoredPosition.y + 450 * (ipageMax - ipage), Time.deltaTime * 1000f);
         Vector2 posPanel = new Vector2(panel.anchoredPosition.x, valuePos);
         panel.anchoredPosition = posPanel;
 

@@ -45,7 +45,7 @@ public static class GameScene
         "txtTitRunning",
     };
 
-    /// <summary>Fields of one manager that hold the object of another's.</summary>
+    /// <summary>Fields that hold the object of another field, mostly another manager's.</summary>
     static readonly string[][] Shared =
     {
         new[] { "UiManager.PopupCase", "CasesManager.PopupCase" },
@@ -53,6 +53,9 @@ public static class GameScene
         new[] { "UiManager.CaseRun", "ScrollViewRun.CaseRun" },
         new[] { "InventoryManager.btNext", "NextpageInventory.btNext" },
         new[] { "InventoryManager.btPreviour", "NextpageInventory.btPreviour" },
+        // The page buttons scroll the list that the managers move back up on a reload.
+        new[] { "InventoryManager.SlotPanel", "NextpageInventory.panel" },
+        new[] { "ContractManager.SlotPanel", "ContractManager.panel" },
     };
 
     /// <summary>The scene's buttons that call a manager's handler: handler, then button.</summary>
@@ -139,9 +142,6 @@ public static class GameScene
 
         foreach (var component in scene.Values) Wire(component);
         foreach (var pair in Shared) Set(Owner(pair[1]), Name(pair[1]), Get(pair[0]));
-        Set(scene[typeof(NextpageInventory)], "panel", ((InventoryManager)scene[typeof(InventoryManager)]).SlotPanel.transform);
-        // The contract's page buttons scroll the same list that LoadWeaponByContract moves back up.
-        Set(scene[typeof(ContractManager)], "panel", ((GameObject)Get("ContractManager.SlotPanel")).transform);
         foreach (var pair in Buttons)
         {
             var go = Button(pair.Key);
@@ -163,7 +163,12 @@ public static class GameScene
     static Component Owner(string path) => scene.First(s => s.Key.Name == path.Split('.')[0]).Value;
     static string Name(string path) => path.Split('.')[1];
 
-    static void Set(Component owner, string field, object value) => owner.GetType().GetField(field, Fields).SetValue(owner, value);
+    /// <summary>As in the inspector, an object set on a component field gives its component of that type.</summary>
+    static void Set(Component owner, string field, object value)
+    {
+        var f = owner.GetType().GetField(field, Fields);
+        f.SetValue(owner, value is GameObject go && f.FieldType != typeof(GameObject) ? go.GetComponent(f.FieldType) : value);
+    }
     static object Get(string path) => Owner(path).GetType().GetField(Name(path), Fields).GetValue(Owner(path));
 
     /// <summary>Gives every serialized field that is still empty an object of its type.</summary>
@@ -173,7 +178,7 @@ public static class GameScene
         {
             if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
             string path = owner.GetType().Name + "." + f.Name;
-            if (path == "NextpageInventory.panel" || path == "ContractManager.panel" || Shared.Any(pair => pair[1] == path)) continue;
+            if (Shared.Any(pair => pair[1] == path)) continue;
             var value = f.GetValue(owner);
             if (value != null && !(value is UnityEngine.Object o && o == null)) continue;
             if (f.FieldType == typeof(SimpleSQLManager)) f.SetValue(owner, db);

@@ -55,13 +55,13 @@ public class AppDataManager
     /// Dictionary.Add throws on a repeated id, so ids must be unique and this runs only once.
     /// </summary>
     public void DictionaryAdd() {
-        foreach (var test in cases)
+        foreach (var c in cases)
         {
-            dicCase.Add(test.Id, test);
+            dicCase.Add(c.Id, c);
         }
-        foreach (var test in weapons)
+        foreach (var w in weapons)
         {
-            dicWeapon.Add(test.Id, test);
+            dicWeapon.Add(w.Id, w);
         }
     }
 }

@@ -42,21 +42,15 @@ public class DatabaseManager
 
     public List<Weapon> GetAllWeapons()
     {
-        string test = "SELECT * FROM Weapon";
-        List<Weapon> sorted = dbManager.Query<Weapon>(test);
-        return sorted;
+        return dbManager.Query<Weapon>("SELECT * FROM Weapon");
     }
 
     public List<Cases> GetAllCases() {
-        string test = "SELECT * FROM Cases";
-        List<Cases> sorted = dbManager.Query<Cases>(test);
-        return sorted;
+        return dbManager.Query<Cases>("SELECT * FROM Cases");
     }
 
     public List<CaseWeapon> GetAllCaseWeapon() {
-        string test = "SELECT * FROM CaseWeapon";
-        List<CaseWeapon> sorted = dbManager.Query<CaseWeapon>(test);
-        return sorted;
+        return dbManager.Query<CaseWeapon>("SELECT * FROM CaseWeapon");
     }
 
     /// <summary>

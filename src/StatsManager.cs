@@ -53,16 +53,16 @@ public class StatsManager : MonoBehaviour
         industrial.text = SelectQuery(1, -1).ToString();
         micSpec.text = SelectQuery(2, 0).ToString();
         micSpec_St.text = SelectQuery(2, 1).ToString();
-        Restricted.text = (SelectQuery(3, 0)).ToString();
-        Restricted_St.text = (SelectQuery(3, 1)).ToString();
-        Classifield.text = (SelectQuery(4, 0)).ToString();
-        Classifield_St.text = (SelectQuery(4, 1)).ToString();
-        Convert.text = (SelectQuery(5, 0)).ToString();
-        Convert_St.text = (SelectQuery(5, 1)).ToString();
-        Convert_Red.text = (SelectQuery(6, 0)).ToString();
-        Convert_Red_St.text = (SelectQuery(6, 1)).ToString();
-        Convert_Knife.text = (SelectQuery(7, 0)).ToString();
-        Convert_Knife_St.text = (SelectQuery(7, 1)).ToString();
+        Restricted.text = SelectQuery(3, 0).ToString();
+        Restricted_St.text = SelectQuery(3, 1).ToString();
+        Classifield.text = SelectQuery(4, 0).ToString();
+        Classifield_St.text = SelectQuery(4, 1).ToString();
+        Convert.text = SelectQuery(5, 0).ToString();
+        Convert_St.text = SelectQuery(5, 1).ToString();
+        Convert_Red.text = SelectQuery(6, 0).ToString();
+        Convert_Red_St.text = SelectQuery(6, 1).ToString();
+        Convert_Knife.text = SelectQuery(7, 0).ToString();
+        Convert_Knife_St.text = SelectQuery(7, 1).ToString();
         CaseOpened.text = "" + GameData.Instance.iOpencases;
         SouvernirOpened.text = "" + GameData.Instance.iOpenSouvernir;
         SpecialOpened.text = "" + GameData.Instance.iOpenSpecial;
@@ -79,7 +79,6 @@ public class StatsManager : MonoBehaviour
     /// </summary>
     private int SelectQuery(int _rarity, int _isstattrack)
     {
-        int result = 0;
         string query = "select D.Id, W.SkinName, W.WeaponName, W.Type, W.Rarity, D.QualityName, D.Price, D.Isstattrack FROM Weapon W JOIN DataWeapon D ON W.Id = D.WeaponId ";
         object[] args;
         if (_isstattrack == -1)
@@ -96,8 +95,7 @@ public class StatsManager : MonoBehaviour
         }
         // The count is the number of mapped rows, so every matching row is loaded just to be
         // counted.
-        result = dbManager.Query<DataWeapon>(query, args).Count;
-        return result;
+        return dbManager.Query<DataWeapon>(query, args).Count;
     }
 
     #endregion

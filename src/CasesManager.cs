@@ -22,11 +22,11 @@ public class CasesManager : MonoBehaviour
     {
         get
         {
-            if (CasesManager._instance == null)
+            if (_instance == null)
             {
-                CasesManager._instance = FindObjectOfType<CasesManager>();
+                _instance = FindObjectOfType<CasesManager>();
             }
-            return CasesManager._instance;
+            return _instance;
         }
     }
 
@@ -52,7 +52,7 @@ public class CasesManager : MonoBehaviour
     /// </summary>
     public void AddWeapon(int id)
     {
-        MasterAudio.PlaySound("menu click", 1f, null, 0f, null, false, false);
+        MasterAudio.PlaySound("menu click");
         for (int i = 0; i < this.slots.Count; i++)
         {
             this.slots[i].Recycle();
@@ -68,8 +68,8 @@ public class CasesManager : MonoBehaviour
         // Started by name, so renaming WaitFor breaks this call without a compile error. The slots
         // appear over time, but the buckets below are built from the fetched list at once and
         // don't wait for them.
-        base.StopCoroutine("WaitFor");
-        base.StartCoroutine("WaitFor");
+        StopCoroutine("WaitFor");
+        StartCoroutine("WaitFor");
         this.WeaponByRarity();
         // AddStats reads this id to pick the counter to raise.
         this.idCaseCurrent = id;
@@ -104,10 +104,9 @@ public class CasesManager : MonoBehaviour
             this.CaseImageNameTxtList.Add(itemObjectTxtName);
             itemObjectTxtName.transform.SetParent(this.slots[i].transform);
             itemObjectTxtName.transform.localScale = new Vector3(1f, 1f, 1f);
-            itemObjectTxtName.GetComponent<Text>().text = string.Empty + this.weaponsFetchByID[i].WeaponName + "\n" + this.weaponsFetchByID[i].SkinName;
+            itemObjectTxtName.GetComponent<Text>().text = this.weaponsFetchByID[i].WeaponName + "\n" + this.weaponsFetchByID[i].SkinName;
             itemObjectTxtName.GetComponent<RectTransform>().anchoredPosition = new Vector2(9.536743E-06f, -42f);
         }
-        yield break;
     }
 
     /// <summary>
@@ -122,7 +121,7 @@ public class CasesManager : MonoBehaviour
         {
             this.RandomWeaponNew();
             this.slotsRun[i].transform.Find("ImageWeapon").GetComponent<Image>().sprite = Resources.Load<Sprite>("AllWeapon/" + this.WeaponRarity.SkinName + " " + this.WeaponRarity.WeaponName);
-            this.slotsRun[i].transform.Find("Text").GetComponent<Text>().text = string.Empty + this.WeaponRarity.WeaponName + "\n" + this.WeaponRarity.SkinName;
+            this.slotsRun[i].transform.Find("Text").GetComponent<Text>().text = this.WeaponRarity.WeaponName + "\n" + this.WeaponRarity.SkinName;
             this.SwichColor(this.slotsRun[i].transform.Find("ImageColor").GetComponent<Image>(), this.WeaponRarity.Rarity);
             this.weaponsRun.Add(this.WeaponRarity);
         }
@@ -357,7 +356,7 @@ public class CasesManager : MonoBehaviour
     /// </summary>
     public void ShowInfoWeapon(int index)
     {
-        MasterAudio.PlaySound("drop_blue", 1f, null, 0f, null, false, false);
+        MasterAudio.PlaySound("drop_blue");
         GameData.Instance.exp += 20f;
         GameData.Instance.iCoinwasted += 2.53f;
         this.unlocking.SetActive(false);
@@ -373,17 +372,7 @@ public class CasesManager : MonoBehaviour
             // SaveDataWeapon read, so it must come first.
             this.RandomPrice();
             this.imageWeapon.GetComponent<Image>().sprite = Resources.Load<Sprite>("AllWeapon/" + this.WeaponShowSave.SkinName + " " + this.WeaponShowSave.WeaponName);
-            this.txtInfo.GetComponent<Text>().text = string.Concat(new object[]
-            {
-                string.Empty,
-                this.qualityName,
-                " - ",
-                this.priceCurrent,
-                "$\n",
-                this.WeaponShowSave.WeaponName,
-                " | ",
-                this.WeaponShowSave.SkinName
-            });
+            this.txtInfo.GetComponent<Text>().text = this.qualityName + " - " + this.priceCurrent + "$\n" + this.WeaponShowSave.WeaponName + " | " + this.WeaponShowSave.SkinName;
         }
         else if (this.weaponsRun[index].Id == 1000 || this.weaponsRun[index].Id == 1001 || this.weaponsRun[index].Id == 1002 || this.weaponsRun[index].Id == 1003 || this.weaponsRun[index].Id == 1004 || this.weaponsRun[index].Id == 1005)
         {
@@ -416,15 +405,7 @@ public class CasesManager : MonoBehaviour
             // These items load from a per-weapon folder and show skin before weapon, with no wear
             // grade.
             this.imageWeapon.GetComponent<Image>().sprite = Resources.Load<Sprite>("Knives_3/" + this.WeaponShowSave.WeaponName + "/" + this.WeaponShowSave.SkinName);
-            this.txtInfo.GetComponent<Text>().text = string.Concat(new object[]
-            {
-                string.Empty,
-                this.priceCurrent,
-                "$\n",
-                this.WeaponShowSave.SkinName,
-                " | ",
-                this.WeaponShowSave.WeaponName
-            });
+            this.txtInfo.GetComponent<Text>().text = this.priceCurrent + "$\n" + this.WeaponShowSave.SkinName + " | " + this.WeaponShowSave.WeaponName;
         }
         // The centre images take the strip cell's rarity, while these bars take the resolved
         // item's, so for ids 1000–1005 the two can differ.
@@ -571,8 +552,7 @@ public class CasesManager : MonoBehaviour
         // Range(0, 100) yields 0–99 and 0–10 pass, so the flag is set 11 times in 100.
         int rdInt = UnityEngine.Random.Range(0, 100);
         this.istattrack = (rdInt <= 10) ? 1 : 0;
-        var flag = this.istattrack == 1;
-        this.StattrackObj.SetActive(flag);
+        this.StattrackObj.SetActive(this.istattrack == 1);
     }
 
     /// <summary>
@@ -586,7 +566,7 @@ public class CasesManager : MonoBehaviour
         this.imageCase.SetNativeSize();
         this.Key.sprite = Resources.Load<Sprite>("1.CUT_FILE/2.CASE_LIST/data case/key/" + nameCaseKey + "k");
         this.Key.SetNativeSize();
-        this.txtNameCaseKey.GetComponent<Text>().text = string.Empty + nameCaseKey;
+        this.txtNameCaseKey.GetComponent<Text>().text = nameCaseKey;
         this.isKnife = false;
     }
 

@@ -145,12 +145,12 @@ public class InventoryManager : MonoBehaviour {
 		txtNumberItem.text = ""+ _weaponList.Count + " items";
 		// Spawn slots from database
 		for (int i = 0; i < _weaponList.Count; i++) {
-			slots.Add (Instantiate (CaseSlot) as GameObject);
+			slots.Add (Instantiate (CaseSlot));
 			slots [i].transform.SetParent (SlotPanel.transform);
 			slots [i].transform.localScale = new Vector3(1f,1f,1f);
 
 			//--- Case....
-			GameObject CaseImageVer = Instantiate (CaseImage) as GameObject;
+			GameObject CaseImageVer = Instantiate (CaseImage);
 			CaseImageVer.transform.SetParent (slots [i].transform);
 			CaseImageVer.transform.localScale = new Vector3(1f,1f,1f);
 
@@ -174,14 +174,14 @@ public class InventoryManager : MonoBehaviour {
 
 			CaseImageVer.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0f, 20f);
 			//--- Rarity..
-			GameObject CaseImageRar = Instantiate (CaseImageRarity) as GameObject;
+			GameObject CaseImageRar = Instantiate (CaseImageRarity);
 			CaseImageRar.transform.SetParent (slots [i].transform);
 			CaseImageRar.transform.localScale = new Vector3(1.2f,1.1f,1f);
 			SwichColor (CaseImageRar, _weaponList [i].Rarity);
 			CaseImageRar.GetComponent<RectTransform> ().anchoredPosition = new Vector2(0.000009536743f,-53f);
 			//--- txt NameCase.....
 
-			GameObject CaseImageName = Instantiate (CaseImageNameTxt) as GameObject;
+			GameObject CaseImageName = Instantiate (CaseImageNameTxt);
 			CaseImageName.transform.SetParent (slots [i].transform);
 			CaseImageName.transform.localScale = new Vector3(1f,1f,1f);
 			if (_weaponList [i].Isstattrack == 1) {
@@ -193,7 +193,7 @@ public class InventoryManager : MonoBehaviour {
 
 
 			//--- txt Case Price
-			GameObject CaseImagePrice = Instantiate (CaseTxtPrice) as GameObject;
+			GameObject CaseImagePrice = Instantiate (CaseTxtPrice);
 			CaseImagePrice.transform.SetParent (slots [i].transform);
 			CaseImagePrice.transform.localScale = new Vector3(1f,1f,1f);
 			CaseImagePrice.GetComponent<Text> ().text = "" + _weaponList [i].Price + "$";
@@ -202,7 +202,7 @@ public class InventoryManager : MonoBehaviour {
 
 			//---y chinh cao do chu
 			CaseImagePrice.GetComponent<RectTransform>().anchoredPosition = new Vector2(0.2f, -13f);
-			GameObject txtCaseIdObj = Instantiate (txtCaseId) as GameObject;
+			GameObject txtCaseIdObj = Instantiate (txtCaseId);
 			txtCaseIdObj.transform.SetParent (slots [i].transform);
 
 			// This text is the only place a slot records which DataWeapon row it shows.

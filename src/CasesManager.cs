@@ -235,7 +235,7 @@ public class CasesManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Weighted pick over all fetched weapons using prefix sums of SetWeight. Example: weights 50,
+    /// Weighted pick over all fetched weapons using prefix sums of GetWeight. Example: weights 50,
     /// 40 and 10 give arrSumWeight [0, 50, 90, 100], so a roll of 0–49 picks index 0, 50–89 picks
     /// index 1 and 90–99 picks index 2. At least one weapon must be fetched, or the final index
     /// throws.
@@ -245,7 +245,7 @@ public class CasesManager : MonoBehaviour
         this.arrWeight = new int[this.weaponsFetchByID.Count];
         for (int i = 0; i < this.weaponsFetchByID.Count; i++)
         {
-            this.arrWeight[i] = SetWeight(this.weaponsFetchByID[i].Rarity);
+            this.arrWeight[i] = GetWeight(this.weaponsFetchByID[i].Rarity);
         }
         this.arrSumWeight = new int[this.arrWeight.Length + 1];
         this.arrSumWeight[0] = 0;
@@ -265,7 +265,7 @@ public class CasesManager : MonoBehaviour
     /// including 7, gets 1. No weight is 0, so the prefix sums strictly increase and every weapon
     /// can be picked.
     /// </summary>
-    private int SetWeight(int Rarity)
+    private int GetWeight(int Rarity)
     {
         int result = 0;
         if (Rarity == 1 || Rarity == 2 || Rarity == 3)

@@ -26,7 +26,7 @@ public class DeleteInventory : MonoBehaviour
     private DataWeapon WeaponSelected = new DataWeapon();
     public List<DataWeapon> dataAllWeaonList = new List<DataWeapon>();
     private List<DataWeapon> dataSelected = new List<DataWeapon>();
-    private Button isGetStartDeleteBtn;
+    private Button startDeleteButton;
 
     #region instance
 
@@ -62,7 +62,7 @@ public class DeleteInventory : MonoBehaviour
         }
         dbManager = GameObject.Find("DB Manager").GetComponent<SimpleSQLManager>();
         txtCountSelected.text = "" + dataSelected.Count + " Selected";
-        isGetStartDeleteBtn = StartDeletebtn.GetComponent<Button>();
+        startDeleteButton = StartDeletebtn.GetComponent<Button>();
     }
     public void OnDelete()
     {
@@ -70,7 +70,7 @@ public class DeleteInventory : MonoBehaviour
         InventoryManager.Instance.HideAll();
         isDelete = true;
         StartDeletebtn.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.7f);
-        isGetStartDeleteBtn.interactable = false;
+        startDeleteButton.interactable = false;
         TitDelete.SetActive(true);
         TitInventory.SetActive(false);
         // Snapshot of all rows taken on entering delete mode. SelectDelete looks up IDs only in
@@ -85,7 +85,7 @@ public class DeleteInventory : MonoBehaviour
         MasterAudio.PlaySound("menu click");
         isDelete = false;
         StartDeletebtn.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
-        isGetStartDeleteBtn.interactable = true;
+        startDeleteButton.interactable = true;
         TitDelete.SetActive(false);
         InventoryManager.Instance.CheckInventory();
         TitInventory.SetActive(true);
@@ -196,7 +196,7 @@ public class DeleteInventory : MonoBehaviour
         TitInventory.SetActive(true);
         isDelete = false;
         StartDeletebtn.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
-        isGetStartDeleteBtn.interactable = true;
+        startDeleteButton.interactable = true;
         // Returns the slot panel to its stored Y position after the list shrinks.
         InventoryManager.Instance.SlotPanel.transform.position = new Vector2(InventoryManager.Instance.SlotPanel.transform.position.x, InventoryManager.Instance.panelInventoryPosY);
     }

@@ -664,7 +664,7 @@ public class JackpotManager : MonoBehaviour
     }
 
 
-    void ChooseWeaponJackpot(float minPriceMode, float iPriceMode)
+    void ChooseWeaponJackpot(float minPriceMode, float maxPriceMode)
     {
         // Random.Range with int arguments excludes the upper bound, so this draws a weapon-group
         // id from 1 to 34; id 23 is then redirected to 22, so group 22 is drawn twice as often and
@@ -684,44 +684,44 @@ public class JackpotManager : MonoBehaviour
         listPrice.Clear();
         // A price of 0 marks an unused wear slot, and both tier bounds are inclusive, so a price
         // equal to a boundary such as 3 or 15 qualifies for two neighbouring tiers.
-        if (weaponRandomed.Price1 != 0 && weaponRandomed.Price1 >= minPriceMode && weaponRandomed.Price1 <= iPriceMode)
+        if (weaponRandomed.Price1 != 0 && weaponRandomed.Price1 >= minPriceMode && weaponRandomed.Price1 <= maxPriceMode)
         {
             listPrice.Add(1);
         }
-        if (weaponRandomed.Price2 != 0 && weaponRandomed.Price2 >= minPriceMode && weaponRandomed.Price2 <= iPriceMode)
+        if (weaponRandomed.Price2 != 0 && weaponRandomed.Price2 >= minPriceMode && weaponRandomed.Price2 <= maxPriceMode)
         {
             listPrice.Add(2);
         }
-        if (weaponRandomed.Price3 != 0 && weaponRandomed.Price3 >= minPriceMode && weaponRandomed.Price3 <= iPriceMode)
+        if (weaponRandomed.Price3 != 0 && weaponRandomed.Price3 >= minPriceMode && weaponRandomed.Price3 <= maxPriceMode)
         {
             listPrice.Add(3);
         }
-        if (weaponRandomed.Price4 != 0 && weaponRandomed.Price4 >= minPriceMode && weaponRandomed.Price4 <= iPriceMode)
+        if (weaponRandomed.Price4 != 0 && weaponRandomed.Price4 >= minPriceMode && weaponRandomed.Price4 <= maxPriceMode)
         {
             listPrice.Add(4);
         }
-        if (weaponRandomed.Price5 != 0 && weaponRandomed.Price5 >= minPriceMode && weaponRandomed.Price5 <= iPriceMode)
+        if (weaponRandomed.Price5 != 0 && weaponRandomed.Price5 >= minPriceMode && weaponRandomed.Price5 <= maxPriceMode)
         {
             listPrice.Add(5);
         }
-        if (weaponRandomed.Price6 != 0 && weaponRandomed.Price6 >= minPriceMode && weaponRandomed.Price6 <= iPriceMode)
+        if (weaponRandomed.Price6 != 0 && weaponRandomed.Price6 >= minPriceMode && weaponRandomed.Price6 <= maxPriceMode)
         {
 
             listPrice.Add(6);
         }
-        if (weaponRandomed.Price7 != 0 && weaponRandomed.Price7 >= minPriceMode && weaponRandomed.Price7 <= iPriceMode)
+        if (weaponRandomed.Price7 != 0 && weaponRandomed.Price7 >= minPriceMode && weaponRandomed.Price7 <= maxPriceMode)
         {
             listPrice.Add(7);
         }
-        if (weaponRandomed.Price8 != 0 && weaponRandomed.Price8 >= minPriceMode && weaponRandomed.Price8 <= iPriceMode)
+        if (weaponRandomed.Price8 != 0 && weaponRandomed.Price8 >= minPriceMode && weaponRandomed.Price8 <= maxPriceMode)
         {
             listPrice.Add(8);
         }
-        if (weaponRandomed.Price9 != 0 && weaponRandomed.Price9 >= minPriceMode && weaponRandomed.Price9 <= iPriceMode)
+        if (weaponRandomed.Price9 != 0 && weaponRandomed.Price9 >= minPriceMode && weaponRandomed.Price9 <= maxPriceMode)
         {
             listPrice.Add(9);
         }
-        if (weaponRandomed.Price10 != 0 && weaponRandomed.Price10 >= minPriceMode && weaponRandomed.Price10 <= iPriceMode)
+        if (weaponRandomed.Price10 != 0 && weaponRandomed.Price10 >= minPriceMode && weaponRandomed.Price10 <= maxPriceMode)
         {
             listPrice.Add(10);
         }
@@ -729,7 +729,7 @@ public class JackpotManager : MonoBehaviour
         // retry adds a stack frame, and a tier that no weapon can meet would never return.
         if (listPrice.Count == 0)
         {
-            ChooseWeaponJackpot(minPriceMode, iPriceMode);
+            ChooseWeaponJackpot(minPriceMode, maxPriceMode);
         }
         else
         {

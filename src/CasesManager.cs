@@ -619,9 +619,9 @@ public class CasesManager : MonoBehaviour
 
     private void SaveDataWeapon(int _weaponId, float _price, string _qualityName, int _isStattrack)
     {
-        // Positional ? parameters; the array order must match the column list.
+        // Positional ? parameters; the argument order must match the column list.
         string commandText = "insert into dataweapon (weaponId, price, qualityname, isstattrack) values (?, ?, ?, ?)";
-        this.dbManager.Execute(commandText, new object[] { _weaponId, _price, _qualityName, _isStattrack });
+        this.dbManager.Execute(commandText, _weaponId, _price, _qualityName, _isStattrack);
     }
 
     /// <summary>
